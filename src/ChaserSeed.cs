@@ -13,7 +13,7 @@ namespace landaTra {
         public int ticks;
 
         public ChaserSeed(float xSpeed) : base(Plant.PlantType.Weed) {
-            Texture = "killerWeed/evilSeed";
+            Texture = "KillerWeed/evilSeed";
             // With ticks starting at 50, the fast phase covers ticks 50 down to 46.
             ticks = 50;
             fastSpeed = xSpeed;

@@ -31,10 +31,10 @@ namespace landaTra {
             List<int> numCoveringSet = new List<int>();
             float coveredPopulation = .6666667f;
             float healthyPopulation = .16666667f;
-            float junkPopulation = .5833333f;
+            float junkPopulation = .5f;
             float pepperPopulation = .083333336f;
             float weedPopulation = .25f;
-            // With 12 mounds, 12 * 0.6666667 truncates to 8 covered mounds.
+            // The 18 mounds of a 450 wide box give 12 covered: 2 healthy, 6 junk, 1 pepper and 3 weeds.
             int maxCovered = (int) (numMounds * coveredPopulation);
 
             //Place down the moudsl. No bushes.
