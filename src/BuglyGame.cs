@@ -84,6 +84,9 @@ namespace landaTra
 
         protected override void InitializeWorld()
         {
+            // A rebuilt world starts with none of the old world's chasers or droppings.
+            currentChasers.Clear();
+            fallingPoops.Clear();
             World.SetWorldCoordinate(new Vector2(0, 0), WORLD_WIDTH);
             // The background is placed while the world's left edge is still at 0, so its center of
             // 75 lies in the middle of the first screen. With a width of 450 it spans x from -150
@@ -430,10 +433,11 @@ namespace landaTra
                                 }
                             }
                         }
-                        // An empty life bar, with a width of 0 or less, loses the game. The win
+                        // An empty life bar, with a width of 0 or less, loses the game in NormalMode;
+                        // an empty junk bar instead restores the saved health next tick. The win
                         // check follows and can overwrite this state in the same tick only if the
                         // width is also at least 24.75, which cannot happen at the same time.
-                        if (mBugly.mLifeBar.Width <= 0)
+                        if (mBugly.mLifeBar.Width <= 0 && mBugly.mLifeBar.healthBarState == LifeBar.HealthState.NormalMode)
                             gameState = GameState.LosingToGameOver;
                         // A win needs the bar within 0.25 of the maximum of 25 shown below, and
                         // the bar must be in NormalMode. Reaching full width in any other health
@@ -494,10 +498,6 @@ namespace landaTra
                         if (currentImage > 7 && storyboardTicks <= 0)
                         {
                             image.RemoveFromAutoDrawSet();
-                            // Setting image to null here means that any later use of image before
-                            // InitializeWorld runs again would fail. Reset calls InitializeWorld,
-                            // which creates a new one.
-                            image = null;
                             gameState = GameState.OutroToMenu;
                         }
                         else if (storyboardTicks <= 0)
@@ -511,6 +511,9 @@ namespace landaTra
 
                 case GameState.OutroToMenu:
                     {
+                        pause();
+                        cursor.AddToAutoDrawSet();
+                        cursor.TopOfAutoDrawSet();
                         gameState = GameState.Menu;
                         break;
                     }

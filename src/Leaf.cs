@@ -45,17 +45,16 @@ namespace landaTra
             Texture = texture;
         }
         //the rules that make a leaf eligible for landing
-        //true if bugly is slow enough, not rising, above the leaf and near its middle, or if the leaf is bitten
+        //true if bugly is slow enough, not rising, above the leaf and near its middle, and the leaf is not bitten
         public bool land(Bugly mBugly)
         {
-            // The || binds loosest, so a bitten leaf counts as landable regardless of speed or
-            // position; the X test allows up to two thirds of the leaf width either side of its
-            // center, e.g. 10 for a 15 wide leaf.
+            // A bitten leaf is gone and never landable; the X test allows up to two thirds of the
+            // leaf width either side of its center, e.g. 10 for a 15 wide leaf.
             return mBugly.Velocity.Length() <= BuglyGame.LandingVelocity
                 && Math.Sign(mBugly.VelocityY) < 1
                 && (mBugly.CenterY + mBugly.Radius) > CenterY
                 && (float)Math.Abs(mBugly.CenterX - this.CenterX) < (.66f * (this.MaxBound.X - this.MinBound.X))
-                || isBitten;
+                && !isBitten;
         }
     }
 }

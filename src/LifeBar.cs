@@ -117,12 +117,11 @@ namespace landaTra {
         }
 
         /// <summary>
-        /// Penalty grows as the bar shrinks: at width 5 it is 5 * (25 / 5) = 25; at full width it
-        /// is 5. A width of zero gives an infinite penalty, which the floor in JunkToNormal reduces
-        /// to zero.
+        /// Penalty grows with the part of the junk bar used: none when it is full, maxJunkPenalty
+        /// when it is used up; the floor in JunkToNormal keeps the restored health at zero or more.
         /// </summary>
         private void punish() {
-            percentJunkUsed = kMaxLife / Width;
+            percentJunkUsed = (kMaxLife - Width) / kMaxLife;
             savedHealthLevel -= (maxJunkPenalty * percentJunkUsed);
             percentJunkUsed = -1;
         }

@@ -85,9 +85,8 @@ namespace landaTra
             else //otherwise we are updating the non-null plant
             {
                 currentPlant.Update();
-                // Only an exact zero decomposes the plant, so deathTicks is expected to count down
-                // through zero.
-                if (currentPlant.deathTicks == 0) //if our current plant is ready to be decomposed, do it
+                // Zero or below decomposes the plant, since a burnt mature weed counts down by two.
+                if (currentPlant.deathTicks <= 0) //if our current plant is ready to be decomposed, do it
                 {
                     // Leaves are removed from the back so that RemoveAt does not shift the indexes
                     // still to visit.
