@@ -328,8 +328,12 @@ namespace landaTra {
             }
         }
 
+        /// <summary>
+        /// Starts the death countdown itself, so the burnt look is kept until the plant is cleared.
+        /// </summary>
         public virtual void burnPlant() {
             denude();
+            leafCount--;
             CenterY = 10;
             Width = 15;
             Height = 18;
@@ -337,12 +341,16 @@ namespace landaTra {
         }
         
         public virtual void Update() {
+            // A plant with no leaf left grows no more, as a weed stops once burnt, so its death
+            // countdown runs to the end.
             switch (mCurrentStage) {
                 case LifeStage.Sapling:
-                    UpdateSapling();
+                    if (leafCount > 0)
+                        UpdateSapling();
                     break;
                 case LifeStage.Young:
-                    UpdateYoung();
+                    if (leafCount > 0)
+                        UpdateYoung();
                     break;
                 case LifeStage.Mature:
                     break;

@@ -47,6 +47,20 @@ namespace landaTra.Tests
         }
 
         [Fact]
+        public void AYoungPlantEatenBareJustBeforeItMaturesGrowsNoMoreAndIsCleared()
+        {
+            Mound mound = new Mound(0, new Vector2(12.5f, 1.5f), 25, 0, 1);
+            Plant plant = mound.currentPlant = new Plant(mound.Center, Plant.PlantType.Healthy, Plant.LifeStage.Young, 2);
+            for (int i = 0; i < 3; i++)
+                plant.getBitten(i);
+            Update(mound, 79);
+            Assert.Equal(3, plant.mLeafSet.Count);
+            Assert.Equal("deadPlant", plant.Texture);
+            mound.Update();
+            Assert.Null(mound.currentPlant);
+        }
+
+        [Fact]
         public void AMatureWeedsChaserClosesInBitesOrBurstsAfter200TicksIntoWeedSeeds()
         {
             TestGame game = new TestGame();
@@ -87,6 +101,17 @@ namespace landaTra.Tests
             Assert.Empty(BuglyGame.fallingPoops);
             Assert.Equal("burntPlant", mound.currentPlant.Texture);
             game.TickUntil(() => mound.currentPlant == null, 60);
+
+            mound.InsertPlant(Plant.PlantType.Junk, Plant.LifeStage.Young);
+            Plant plant = mound.currentPlant;
+            BuglyGame.fallingPoops.Add(new Poop(Plant.PlantType.Pepper) { Center = plant.Center });
+            for (int i = 0; i < 80; i++)
+            {
+                game.Tick();
+                Assert.Equal("burntPlant", plant.Texture);
+            }
+            game.Tick();
+            Assert.Null(mound.currentPlant);
         }
     }
 }
