@@ -5,7 +5,7 @@ namespace landaTra
 {
     public class Camera
     {
-        private float mSafeZone = 0.7f;
+        private float mSafeZone = 0.3f;
         //create camera
         public Camera(Vector2 focusCenter, float worldWidth)
         {
@@ -67,8 +67,8 @@ namespace landaTra
             set
             {
                 mSafeZone = value;
-                // Clamped to the range 0 to 0.45, so the initial 0.7 is only ever returned until
-                // the setter is first used.
+                // The part of the view kept on each side of the safe zone, clamped to the range 0
+                // to 0.45 so the two sides never cross.
                 if (mSafeZone > 0.45f)
                     mSafeZone = 0.45f;
                 if (mSafeZone < 0f)
@@ -79,7 +79,7 @@ namespace landaTra
         public void KeepPointInSafeZone(Vector2 pt)
         {
             //figures out how much to center our camera on
-            Vector2 safeZoneDistance = (1f - SafeZonePercentage) * XNACS1Base.World.WorldDimension;
+            Vector2 safeZoneDistance = SafeZonePercentage * XNACS1Base.World.WorldDimension;
             Vector2 delta = Vector2.Zero;
             float lRightDistance = pt.X - (XNACS1Base.World.WorldMax.X - safeZoneDistance.X);
             if (lRightDistance > 0)

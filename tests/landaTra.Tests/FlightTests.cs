@@ -59,6 +59,12 @@ namespace landaTra.Tests
             Assert.Equal("B'uglyBeforeL", bug.Texture);
             Assert.Equal(BuglyGame.mBackground.MinBound.X, XNACS1Base.World.WorldMin.X);
             Assert.Equal(XNACS1Base.World.WorldMin.X + bug.Radius, bug.CenterX, 0.01f);
+
+            Camera camera = game.Get<Camera>("mCamera");
+            camera.SafeZonePercentage = 0.45f;
+            Vector2 min = XNACS1Base.World.WorldMin;
+            camera.KeepPointInSafeZone((XNACS1Base.World.WorldMin + XNACS1Base.World.WorldMax) / 2);
+            Assert.Equal(min, XNACS1Base.World.WorldMin);
         }
 
         [Fact]
