@@ -459,8 +459,8 @@ namespace landaTra
                     {
                         // The outro starts at index 6, the first outro frame. Indices 6 and 7 are
                         // the two outro frames, and the outro ends after index 7 has shown for its
-                        // ticks.
-                        storyboardTicks = 75;
+                        // ticks. A count of 0 shows the first outro frame on the first Outro tick.
+                        storyboardTicks = 0;
                         currentImage = 6;
                         gameState = GameState.Outro;
                         break;

@@ -35,7 +35,7 @@ namespace landaTra.Tests
                     frames.Add(image.Texture);
                 return game.State == "Menu";
             }, 300);
-            Assert.Equal(new[] { "", "Outro/outtro1", "Outro/outtro2" }, frames);
+            Assert.Equal(new[] { "Outro/outtro1", "Outro/outtro2" }, frames);
             Assert.False(TestGame.Drawn(image));
             game.AssertPauseScreen();
 
