@@ -30,13 +30,16 @@ namespace landaTra {
                 VelocityY -= 0.0098f;
             }
 
+            // A bounce turns the slow speed too, so the slow phase keeps it.
             if (Collided(BuglyGame.mLeftWall)) {
                 VelocityX *= -0.5f;
+                slowSpeed *= -0.5f;
                 CenterX = BuglyGame.mBackground.MinBound.X + BuglyGame.mLeftWall.Height + Radius;
             }
 
             if (Collided(BuglyGame.mRightWall)) {
                 VelocityX *= -0.5f;
+                slowSpeed *= -0.5f;
                 CenterX = BuglyGame.mBackground.MaxBound.X - BuglyGame.mRightWall.Height - Radius;
             }
 
