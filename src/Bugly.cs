@@ -398,7 +398,7 @@ namespace landaTra
         public StoolPool() //constructor for StoolPool class. 
         {
             // Width is read here before it is set on the next line.
-            Center = new Vector2(XNACS1Base.World.WorldMin.X + Width / 2 + 1.5f, XNACS1Base.World.WorldDimension.Y - 10);
+            Center = new Vector2(XNACS1Base.World.WorldMin.X + Width / 2 + 1.5f, XNACS1Base.World.WorldMax.Y - 10);
             Width = kMaxStool;
             Height = 3f;
             Color = Color.Chocolate;
@@ -420,7 +420,7 @@ namespace landaTra
             //update states
             float positionBuffer = Width / 3f;
             float halfwayInterval = positionBuffer / 2f;
-            Center = new Vector2(XNACS1Base.World.WorldMin.X + Width / 2 + 1.5f, XNACS1Base.World.WorldDimension.Y - 10);
+            Center = new Vector2(XNACS1Base.World.WorldMin.X + Width / 2 + 1.5f, XNACS1Base.World.WorldMax.Y - 10);
             arrPositions[0].X = positionBuffer - halfwayInterval + MinBound.X;
             arrPositions[1].X = (positionBuffer * 2) - halfwayInterval + MinBound.X;
             arrPositions[2].X = (positionBuffer * 3) - halfwayInterval + MinBound.X;

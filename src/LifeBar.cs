@@ -49,7 +49,7 @@ namespace landaTra {
             healthBarState = HealthState.NormalMode;
             float halfWidth = Width / 2;
             Center = new Vector2(World.WorldMin.X + halfWidth + 1.5f,
-                World.WorldDimension.Y - 5);
+                World.WorldMax.Y - 5);
 
             //c16.4 use base class properties to manipulate center
             vBackDropCenter.Y = CenterY;
@@ -68,7 +68,7 @@ namespace landaTra {
             //Update location and dimensions: c12.3 use base class properties
             float halfWidth = Width / 2;
             Center = new Vector2(World.WorldMin.X + halfWidth + 1.5f,
-                World.WorldDimension.Y - 5);
+                World.WorldMax.Y - 5);
             backDrop.CenterX = MinBound.X + 12.5f;
             glassCover.Center = backDrop.Center;
 
