@@ -99,7 +99,7 @@ namespace landaTra
                     VelocityX += XNACS1Base.GamePad.ThumbSticks.Left.X / 10f;
                     // Flying adds a constant net pull downward of 0.089 per update, on top of the
                     // stick.
-                    VelocityY += (XNACS1Base.GamePad.ThumbSticks.Left.Y / 4f) + 0.009f - 0.098f;
+                    VelocityY += (XNACS1Base.GamePad.ThumbSticks.Left.Y / 4f) + 0.009f - BuglyGame.GRAVITY;
                 }
             }
             //keep speed below max
@@ -349,7 +349,7 @@ namespace landaTra
             if (mStoolPool.hasPoop() == true) //check if stool pool has any amount of stools in the queue
             {
                 Poop newPoop = mStoolPool.DropPoop();   //get poop from stool pool
-                newPoop.Radius = 2f;            //give the dropped poop a fixed radius
+                newPoop.Radius = Poop.kMainRadius;            //give the dropped poop a fixed radius
                 int bugdir;
                 if (facingRight == true) bugdir = 1;
                 else bugdir = -1;
@@ -389,7 +389,7 @@ namespace landaTra
         private Vector2 posOne;
         private Vector2 posTwo;
         private Vector2 posThree;
-        private Vector2[] arrPositions = new Vector2[3];
+        private Vector2[] arrPositions = new Vector2[kMaxPoops];
         private float mCurrentStool;
         private int mCurrentPoops;
         private const float kStoolGain = 5;

@@ -446,7 +446,7 @@ namespace landaTra
                             gameState = GameState.PlayingToOutro;
 
                         EchoToTopStatus("LifeBar Width: " + mBugly.mLifeBar.Width.ToString());
-                        EchoToBottomStatus("MaxWidth: " + 25f.ToString());
+                        EchoToBottomStatus("MaxWidth: " + LifeBar.kMaxLife.ToString());
                         break;
                     }
                 case GameState.LosingToGameOver:

@@ -24,7 +24,7 @@ namespace landaTra {
 
         public override void Update() {
             if (ticks > 45)
-                VelocityY -= 0.098f;
+                VelocityY -= BuglyGame.GRAVITY;
             else {
                 VelocityX = slowSpeed;
                 VelocityY -= 0.0098f;

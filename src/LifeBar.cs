@@ -33,7 +33,7 @@ namespace landaTra {
         /// <summary>
         /// One healthy bite is a seventh of full life, about 3.57.
         /// </summary>
-        private float healthyBite = (float) (1.0f / 7.0f) * 25;
+        private float healthyBite = (float) (1.0f / 7.0f) * kMaxLife;
         private float chaserBite = 1.25f;
         /// <summary>
         /// Drains 0.012 per update in normal mode, so a full bar of 25 takes about 2083 updates to

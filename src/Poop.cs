@@ -77,7 +77,7 @@ namespace landaTra {
         public virtual void Update() {
             if (ShouldTravel) {
                 // Each update applies gravity of 0.098.
-                VelocityY -= 0.098f;
+                VelocityY -= BuglyGame.GRAVITY;
                 if (Collided(BuglyGame.mLeftWall)) {
                     // Bouncing off a wall reverses the horizontal speed and halves it. The
                     // dropping is moved back inside so it does not collide with the wall again
