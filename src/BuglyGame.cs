@@ -384,8 +384,7 @@ namespace landaTra
 
                                     for (int j = 0; j < currentChasers.Count; j++)
                                     {
-                                        Chaser chase;
-                                        chase = currentChasers.ElementAt(j);
+                                        Chaser chase = currentChasers.ElementAt(j);
 
                                         if (Poops.Collided(chase))
                                         {

@@ -53,7 +53,7 @@ namespace landaTra
             return mBugly.Velocity.Length() <= BuglyGame.LandingVelocity
                 && Math.Sign(mBugly.VelocityY) < 1
                 && (mBugly.CenterY + mBugly.Radius) > CenterY
-                && (float)Math.Abs(mBugly.CenterX - this.CenterX) < (.66f * (this.MaxBound.X - this.MinBound.X))
+                && Math.Abs(mBugly.CenterX - this.CenterX) < (.66f * (this.MaxBound.X - this.MinBound.X))
                 && !isBitten;
         }
     }

@@ -33,7 +33,7 @@ namespace landaTra {
         /// <summary>
         /// One healthy bite is a seventh of full life, about 3.57.
         /// </summary>
-        private float healthyBite = (float) (1.0f / 7.0f) * kMaxLife;
+        private float healthyBite = (1.0f / 7.0f) * kMaxLife;
         private float chaserBite = 1.25f;
         /// <summary>
         /// Drains 0.012 per update in normal mode, so a full bar of 25 takes about 2083 updates to
@@ -75,8 +75,7 @@ namespace landaTra {
             switch (healthBarState) {
                 case HealthState.NormalMode:
                     // Width may go below zero here, since normal mode has no floor.
-                    float newWidth = Width - rateValue;
-                    Width = newWidth;
+                    Width = Width - rateValue;
                     break;
 
                 // Saves the normal health and fills the bar with junk energy; the saved value is

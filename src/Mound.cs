@@ -46,7 +46,7 @@ namespace landaTra
                 // Picks any seed in the pool with equal chance and removes it, so each seed grows
                 // at most one plant.
                 int popResult = landaTra.BuglyGame.rand.Next(0, seedPool.Count);
-                Seed insert = (Seed)seedPool.ElementAt(popResult);
+                Seed insert = seedPool.ElementAt(popResult);
                 if (insert.SeedType != Plant.PlantType.Weed)                    
                     currentPlant = new Plant(Center, insert.SeedType, Plant.LifeStage.Sapling);
                 else

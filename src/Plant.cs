@@ -197,7 +197,7 @@ namespace landaTra {
                         Leaf pepperLeftLeaf =
                             new Leaf(new Vector2(CenterX - 5.5f, CenterY + 8), type, "ChiliPlant/chiliLeft", 8, 5);
                         pepperLeftLeaf.RotateAngle += 10;
-                        mLeafSet.Add((pepperLeftLeaf));
+                        mLeafSet.Add(pepperLeftLeaf);
                         leafCount++;
                         break;
                 }

@@ -29,10 +29,10 @@ namespace landaTra {
             numMounds = (int) Width / 25;
             arrMounds = new Mound[numMounds];
             List<int> numCoveringSet = new List<int>();
-            float coveredPopulation = .6666667f;
-            float healthyPopulation = .16666667f;
+            float coveredPopulation = 2f / 3f;
+            float healthyPopulation = 1f / 6f;
             float junkPopulation = .5f;
-            float pepperPopulation = .083333336f;
+            float pepperPopulation = 1f / 12f;
             float weedPopulation = .25f;
             // The 18 mounds of a 450 wide box give 12 covered: 2 healthy, 6 junk, 1 pepper and 3 weeds.
             int maxCovered = (int) (numMounds * coveredPopulation);

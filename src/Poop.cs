@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using XNACS1Lib;
-using landaTra;
 using System.Linq;
 using static landaTra.Plant;
 

@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using XNACS1Lib;
-using landaTra;
 
 namespace landaTra {
     /// <summary>
@@ -66,13 +65,13 @@ namespace landaTra {
                 deathTicks--;
             switch (mCurrentStage) {
                 case LifeStage.Sapling:
-                    if ((deathTicks == INIT_DEATH_TICKS)) {
+                    if (deathTicks == INIT_DEATH_TICKS) {
                         UpdateSapling();
                     }
 
                     break;
                 case LifeStage.Young:
-                    if ((deathTicks == INIT_DEATH_TICKS)) {
+                    if (deathTicks == INIT_DEATH_TICKS) {
                         UpdateYoung();
                     }
 
