@@ -216,10 +216,10 @@ namespace landaTra
                     //if we are getting close enough to a leaf switch our states
                     if(currentLeaf != null)
                     {
-                        Vector2 hlp = this.Center - currentLeaf.Center;
+                        Vector2 toLeaf = this.Center - currentLeaf.Center;
                         // Landing only starts within 9 units of the leaf center; otherwise the
                         // found leaf is forgotten so the search repeats next update.
-                        if (hlp.Length() <= 9)
+                        if (toLeaf.Length() <= 9)
                         {
                             travel = TravelState.AloftToLandedLeaf;
                         }
@@ -429,10 +429,10 @@ namespace landaTra
             {
                 //iterate through our 3 positions, finding those that aren't nulls based on queue size
                 //increment from the back of the queue
-                Poop hlp = mPooQueue.ElementAt(ii);
+                Poop poop = mPooQueue.ElementAt(ii);
                 // The oldest poop (front of the queue) takes the rightmost slot; newer ones fill
                 // leftward.
-                hlp.Center = this.arrPositions[(mPooQueue.Count - 1) - ii];
+                poop.Center = this.arrPositions[(mPooQueue.Count - 1) - ii];
             }
         }
         //stoolpool data methods.

@@ -375,20 +375,20 @@ namespace landaTra
                         {
                             for (int i = 0; i < fallingPoops.Count; i++)
                             {
-                                Poop Poops = fallingPoops.ElementAt(i);
+                                Poop poop = fallingPoops.ElementAt(i);
                                 // Pepper droppings destroy any chaser they touch and lose 90% of
                                 // their horizontal speed on each hit. They can hit several chasers
                                 // in one tick.
-                                if (Poops.mPoopType == Plant.PlantType.Pepper)
+                                if (poop.mPoopType == Plant.PlantType.Pepper)
                                 {
 
                                     for (int j = 0; j < currentChasers.Count; j++)
                                     {
                                         Chaser chase = currentChasers.ElementAt(j);
 
-                                        if (Poops.Collided(chase))
+                                        if (poop.Collided(chase))
                                         {
-                                            Poops.VelocityX *= .1f;
+                                            poop.VelocityX *= .1f;
                                             chase.RemoveFromAutoDrawSet();
                                             currentChasers.Remove(chase);
                                             chase = null;
@@ -398,34 +398,34 @@ namespace landaTra
 
                                     // A result of -1 means no mound was hit. Any other value is an
                                     // index into arrMounds. The dropping is handed to that mound
-                                    // and removed from fallingPoops, and Poops is set to null so
+                                    // and removed from fallingPoops, and poop is set to null so
                                     // that the general mound check below skips it.
-                                    int hill = Poops.fireyPlantCollide(mPlantSet);
+                                    int moundIndex = poop.fireyPlantCollide(mPlantSet);
 
-                                    if (hill > -1)
+                                    if (moundIndex > -1)
                                     {
-                                        Poops.RemoveFromAutoDrawSet();
-                                        fallingPoops.Remove(Poops);
-                                        mPlantSet.arrMounds[hill].PoopCollide(Poops);
-                                        Poops = null;
+                                        poop.RemoveFromAutoDrawSet();
+                                        fallingPoops.Remove(poop);
+                                        mPlantSet.arrMounds[moundIndex].PoopCollide(poop);
+                                        poop = null;
                                         i--;
                                     }
                                 }
-                                if (Poops != null)
+                                if (poop != null)
                                 {
-                                    Poops.Update();
-                                    // Poops is set to null as soon as it lands on a mound. The
+                                    poop.Update();
+                                    // poop is set to null as soon as it lands on a mound. The
                                     // null check inside this loop therefore stops a single
                                     // dropping from being handed to a second mound.
                                     for (int j = 0; j < mPlantSet.arrMounds.Length && i > -1; j++)
                                     {
                                         Mound hill = mPlantSet.arrMounds[j];
-                                        if (Poops != null && Poops.Collided(hill) == true)
+                                        if (poop != null && poop.Collided(hill) == true)
                                         {
-                                            hill.PoopCollide(Poops);
-                                            Poops.RemoveFromAutoDrawSet();
-                                            fallingPoops.Remove(Poops);
-                                            Poops = null;
+                                            hill.PoopCollide(poop);
+                                            poop.RemoveFromAutoDrawSet();
+                                            fallingPoops.Remove(poop);
+                                            poop = null;
                                             i--;
                                         }
                                     }

@@ -28,12 +28,12 @@ namespace landaTra
         {
             if (currentPlant == null)
             {
-                // Gives a random plant lifetime between 50 and 279 ticks.
+                // Gives the plant a random 50 to 279 ticks left in its starting stage.
                 Random rand = new Random();
-                int killerTicks = rand.Next(50, 280);
+                int nextTicks = rand.Next(50, 280);
                 if (type == Plant.PlantType.Weed)
-                    currentPlant = new Weed(Center, stage, killerTicks);
-                else currentPlant = new Plant(Center, type, stage, killerTicks);
+                    currentPlant = new Weed(Center, stage, nextTicks);
+                else currentPlant = new Plant(Center, type, stage, nextTicks);
                 return true;
             }
             else return false;
