@@ -51,7 +51,7 @@ namespace landaTra {
             Center = new Vector2(World.WorldMin.X + halfWidth + 1.5f,
                 World.WorldMax.Y - 5);
 
-            //c16.4 use base class properties to manipulate center
+            //use base class properties to manipulate center
             vBackDropCenter.Y = CenterY;
             // Anchors the backdrop by the bar's left edge, so the bar appears to shrink toward the
             // left.
@@ -65,7 +65,7 @@ namespace landaTra {
         }
 
         public void Update() {
-            //Update location and dimensions: c12.3 use base class properties
+            //Update location and dimensions: use base class properties
             float halfWidth = Width / 2;
             Center = new Vector2(World.WorldMin.X + halfWidth + 1.5f,
                 World.WorldMax.Y - 5);
